@@ -1,0 +1,8 @@
+namespace Microsoft.Wireless
+{
+    public struct PhoneAddress
+    {
+        public AddressType AddressType;
+        public string Address;
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+
+namespace WcpLite
+{
+    interface Observer
+    {
+        void update(TcpMessage reason, String msg);
+    }
+}
