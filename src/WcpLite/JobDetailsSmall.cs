@@ -1163,7 +1163,7 @@ namespace WcpLite
 		private void menuItem2_Click(object sender, System.EventArgs e)
 		{
 			// save
-			saveDetails();
+			if(!saveDetails()) return;
 
 			if(Meta.isJobListAfterSave()) {
 				this.Close();				
@@ -1258,7 +1258,7 @@ namespace WcpLite
 
 				if(job != null) {
 					// workout done or missed
-					newprice = (job.Attributes["newprice"] != null && job.Attributes["newprice"].InnerText.Equals("1") ? true : false);
+					newprice = (job.Attributes["new_price"] != null && job.Attributes["new_price"].InnerText.Equals("1") ? true : false);
 					done = (job.Attributes["done"].InnerText.Equals("1")? true : false);
 					missed = (job.Attributes["missed"].InnerText.Equals("1")? true : false);
 					

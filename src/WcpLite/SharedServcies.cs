@@ -1,0 +1,12 @@
+namespace WcpLite
+{
+	class SharedServcies
+	{
+		private static TcpWorker worker = new TcpWorker();
+
+		public static TcpWorker getWorker()
+		{
+			return worker;
+		}
+	}
+}

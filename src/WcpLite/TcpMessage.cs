@@ -1,0 +1,7 @@
+namespace WcpLite
+{
+	public enum TcpMessage
+	{
+		UPDATE
+	}
+}
