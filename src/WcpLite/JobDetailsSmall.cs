@@ -688,7 +688,7 @@ namespace WcpLite
 			this.cbNewPrice.Size = new System.Drawing.Size(20, 20);
 			this.cbNewPrice.TabIndex = 72;
 			this.cbNewPrice.Visible = false;
-			this.cbNewPrice.CheckStateChanged += new System.EventHandler(this.cbNewPrice_CheckStateChanged);
+			this.cbNewPrice.CheckedChanged += new System.EventHandler(this.cbNewPrice_CheckStateChanged);
 			// 
 			// lTaskId
 			// 
@@ -765,7 +765,7 @@ namespace WcpLite
 			this.cbMissed.Size = new System.Drawing.Size(68, 20);
 			this.cbMissed.TabIndex = 60;
 			this.cbMissed.Text = "Missed";
-			this.cbMissed.CheckStateChanged += new System.EventHandler(this.cbMissed_CheckStateChanged);
+			this.cbMissed.CheckedChanged += new System.EventHandler(this.cbMissed_CheckStateChanged);
 			// 
 			// cbDone
 			// 
@@ -776,7 +776,7 @@ namespace WcpLite
 			this.cbDone.Size = new System.Drawing.Size(68, 20);
 			this.cbDone.TabIndex = 59;
 			this.cbDone.Text = "Done";
-			this.cbDone.CheckStateChanged += new System.EventHandler(this.checkBox1_CheckStateChanged);
+			this.cbDone.CheckedChanged += new System.EventHandler(this.checkBox1_CheckStateChanged);
 			// 
 			// lTips
 			// 
@@ -939,7 +939,7 @@ namespace WcpLite
 			this.cbPaid.Size = new System.Drawing.Size(68, 20);
 			this.cbPaid.TabIndex = 52;
 			this.cbPaid.Text = "Paid";
-			this.cbPaid.CheckStateChanged += new System.EventHandler(this.cbPaid_CheckStateChanged);
+			this.cbPaid.CheckedChanged += new System.EventHandler(this.cbPaid_CheckStateChanged);
 			// 
 			// JobDetailsSmall
 			// 
