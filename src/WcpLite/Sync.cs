@@ -127,7 +127,7 @@ namespace WcpLite
                 UpdateDisplayDel del = new UpdateDisplayDel(UpdateDisplay);
                 this.Invoke(del, new object[] { reason, msg });
             }
-            catch (System.ObjectDisposedException)
+            catch (System.InvalidOperationException)
             {
                 SharedServcies.getWorker().removeObserver(this);
             }
