@@ -107,6 +107,7 @@ namespace WcpLite
 			this.datePicker.Name = "datePicker";
 			this.datePicker.Size = new Size(148, 20);
 			this.datePicker.TabIndex = 0;
+			this.Controls.Add(this.datePicker);
 			// 
 			// inputs
 			// 

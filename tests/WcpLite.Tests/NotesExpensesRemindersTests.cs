@@ -59,6 +59,7 @@ namespace WcpLite.Tests
 			add.Menu.MenuItems[1].PerformClick();
 			Assert.True(add.IsDisposed);
 			XmlElement expense = (XmlElement)Load("expenses.xml").SelectSingleNode("//expense");
+			Assert.Equal(System.DateTime.Today.ToString("dd/MMM/yyyy"), expense.GetAttribute("date"));
 			Assert.Equal("10.00", expense.GetAttribute("cost"));
 			Assert.Equal("2.00", expense.GetAttribute("vat"));
 			Assert.Equal("1", expense.GetAttribute("account_id"));
