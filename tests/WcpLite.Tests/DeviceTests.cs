@@ -11,11 +11,15 @@ namespace WcpLite.Tests
 	{
 		private readonly string log;
 
+		static DeviceTests()
+		{
+			Environment.SetEnvironmentVariable("PATH", AppDir + ":" + Environment.GetEnvironmentVariable("PATH"));
+		}
+
 		public DeviceTests()
 		{
 			log = Path.Combine(Dir, "device.log");
 			Environment.SetEnvironmentVariable("WCP_DEVICE_LOG", log);
-			Environment.SetEnvironmentVariable("PATH", AppDir + ":" + Environment.GetEnvironmentVariable("PATH"));
 		}
 
 		private JobDetailsSmall OpenJob(int index)
