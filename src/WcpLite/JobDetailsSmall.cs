@@ -812,6 +812,7 @@ namespace WcpLite
 			// 
 			// cbPayBy
 			// 
+			this.cbPayBy.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cbPayBy.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
 			this.cbPayBy.Location = new System.Drawing.Point(73, 147);
 			this.cbPayBy.Name = "cbPayBy";
@@ -1190,6 +1191,10 @@ namespace WcpLite
 			cbMissed.Checked = false;
 			cbPaid.Checked = false;
 			cbPaid.Visible = false;
+			lDetails.Text = "";
+			tbMobile.Text = "";
+			tbReason.Text = "";
+			pictureBox5.Visible = false;
 			
 			// grab the worksheet node
 			node = worksheet.XmlDoc.DocumentElement.ChildNodes.Item(currentId);

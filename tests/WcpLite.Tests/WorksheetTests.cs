@@ -57,10 +57,21 @@ namespace WcpLite.Tests
 			Find<TextBox>(jd, "tbCollected").Text = "10.00";
 			Assert.Equal("9.00", Text(jd, "lOutstandingValue"));
 
+			Find<ComboBox>(jd, "cbPayBy").Text = "Voucher"; // not a payment method: the list takes no typing
+			Assert.Equal("Cash", Text(jd, "cbPayBy"));
+
 			var messages = Answering(DialogResult.OK, () => Save(jd));
 			Assert.Equal(new[] { "Dog in the garden" }, messages); // the next job asks to call ahead
 			Assert.Equal("3 Mill Lane - Mr Jones", Text(jd, "lHeading"));
 			Assert.Equal("Status: Done", tree.Nodes[0].Nodes[1].Text);
+			Assert.Equal("", Text(jd, "tbMobile")); // the next job shows only its own values
+
+			Check(jd, "cbMissed", true);
+			Find<TextBox>(jd, "tbReason").Text = "Nobody home";
+			Save(jd);
+			Assert.Equal("The Old Rectory", Text(jd, "lDetails"));
+			Assert.Equal("", Text(jd, "tbReason"));
+			Assert.False(Find<PictureBox>(jd, "pictureBox5").Visible);
 
 			XmlElement maintain = (XmlElement)Load("ws_monday.xml").SelectSingleNode("/worksheet/job[1]/maintain");
 			Assert.Equal("1", maintain.GetAttribute("done"));
