@@ -111,6 +111,9 @@ namespace WcpLite
 			// 
 			// inputs
 			// 
+			this.cbAccount.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.cbExpenseType.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.cbPayBy.DropDownStyle = ComboBoxStyle.DropDownList;
 			setUpInput(this.cbAccount, "cbAccount", 30, 1);
 			setUpInput(this.cbExpenseType, "cbExpenseType", 55, 2);
 			setUpInput(this.cbPayBy, "cbPayBy", 80, 3);

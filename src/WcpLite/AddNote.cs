@@ -102,6 +102,7 @@ namespace WcpLite
 			// 
 			// cbType
 			// 
+			this.cbType.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cbType.Font = new Font("Tahoma", 8F, FontStyle.Regular);
 			this.cbType.Items.Add("Reminder");
 			this.cbType.Items.Add("Customer");

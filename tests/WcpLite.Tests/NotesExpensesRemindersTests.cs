@@ -20,6 +20,8 @@ namespace WcpLite.Tests
 
 			Assert.Equal(new[] { "Please enter a note." }, Answering(DialogResult.OK, () => add.Menu.MenuItems[1].PerformClick()));
 			Find<TextBox>(add, "tbNote").Text = "Beware of the cat";
+			Find<ComboBox>(add, "cbType").Text = "Foo"; // not a note type: the list takes no typing
+			Assert.Equal("Reminder", Find<ComboBox>(add, "cbType").Text);
 			Find<ComboBox>(add, "cbType").SelectedIndex = 2;
 			Find<CheckBox>(add, "cbAlert").Checked = true;
 			add.Menu.MenuItems[1].PerformClick();
@@ -46,6 +48,7 @@ namespace WcpLite.Tests
 			list.Show();
 			Find<Button>(list, "bAdd").PerformClick();
 			AddExpense add = Open<AddExpense>();
+			Find<ComboBox>(add, "cbExpenseType").Text = "Tolls"; // not an expense type: the list takes no typing
 			Assert.Equal("Fuel", Find<ComboBox>(add, "cbExpenseType").Text); // rate 20
 			Find<TextBox>(add, "tbRef").Text = "R1";
 			Find<TextBox>(add, "tbDetails").Text = "Diesel";
