@@ -207,7 +207,7 @@ namespace WcpLite
 			{
 				total = double.Parse(tbTotal.Text);
 			}
-			catch (FormatException)
+			catch (Exception ex) when (ex is FormatException || ex is OverflowException)
 			{
 				tbTotal.BackColor = Color.Pink;
 				MessageBox.Show("There were some errors on the form.\n\n- Please enter only numbers for the total paid.\n", "Errors", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
@@ -219,8 +219,8 @@ namespace WcpLite
 			Meta.checkExpensesFileExists();
 			FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			XmlDocument doc = new XmlDocument();
-			doc.Load(fs);
-			fs.Close();
+			try { doc.Load(fs); }
+			finally { fs.Close(); }
 
 			XmlElement expense = doc.CreateElement("expense");
 			expense.SetAttribute("date", datePicker.Text);

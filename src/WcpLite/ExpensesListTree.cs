@@ -111,8 +111,8 @@ namespace WcpLite
 			//	load xml file
 			FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 			XmlDocument doc = new XmlDocument();
-			doc.Load(fs);
-			fs.Close();
+			try { doc.Load(fs); }
+			finally { fs.Close(); }
 
 			treeView1.Nodes.Clear();
 
@@ -166,8 +166,8 @@ namespace WcpLite
 				//	read xml file
 				FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 				XmlDocument doc = new XmlDocument();
-				doc.Load(fs);
-				fs.Close();
+				try { doc.Load(fs); }
+				finally { fs.Close(); }
 
 				//	remove selected item			
 				XmlNode aNode = doc.DocumentElement.ChildNodes.Item(sNode.Index);
@@ -207,6 +207,9 @@ namespace WcpLite
 			{
 				if (node.BackColor == Color.LightSteelBlue)
 					node.BackColor = Color.Transparent;
+				foreach (TreeNode child in node.Nodes)
+					if (child.BackColor == Color.LightSteelBlue)
+						child.BackColor = Color.Transparent;
 
 			}
 

@@ -169,8 +169,9 @@ namespace WcpLite
 				FileStream fs = new FileStream(WcpConstants.PATH + "\\" + file.Name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
-				doc.Load(fs);
-				fs.Close();
+				try { doc.Load(fs); }
+				catch (XmlException) { continue; } // a worksheet that cannot be read is left out
+				finally { fs.Close(); }
 				lbWorksheets.Items.Add(new WorkSheetBean(file.Name, doc, doc.DocumentElement.GetAttribute("name")));
 			}
 		}

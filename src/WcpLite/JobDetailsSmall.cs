@@ -1143,7 +1143,7 @@ namespace WcpLite
 					cbNewPrice.Visible = false;
 				}
 
-			}catch(FormatException ) {
+			}catch(Exception e1) when (e1 is FormatException || e1 is OverflowException) {
 				lAmountDueValue.Text = "#.##";
 				lOutstandingValue.Text = "#.##";
 			}
@@ -1306,11 +1306,11 @@ namespace WcpLite
 				}
 				
 				// put the results in the form
-				tbCollected.Text = collected;
 				tbCharge.Text = charged;
 				tbTips.Text = gratuity;
 				tbRef.Text = payRef;
 				cbPaid.Checked = paid;
+				tbCollected.Text = collected;
 				
 				// set date time
 				if(job != null && doneDate != "") datePicker.Value = System.DateTime.Parse(doneDate);
@@ -1373,7 +1373,7 @@ namespace WcpLite
 				double a;
 				try {
 					a = double.Parse(tbCharge.Text);
-				}catch (FormatException){
+				}catch (Exception e1) when (e1 is FormatException || e1 is OverflowException){
 					tbCharge.BackColor = System.Drawing.Color.Pink;
 					errors += "- Please enter only numbers for the amount charged.\n";
 					hasErrors = true;
@@ -1385,7 +1385,7 @@ namespace WcpLite
 				double a;
 				try {
 					a = double.Parse(tbCollected.Text);
-				}catch (FormatException){
+				}catch (Exception e1) when (e1 is FormatException || e1 is OverflowException){
 					tbCollected.BackColor = System.Drawing.Color.Pink;
 					errors += "- Please enter only numbers for the amount collected.\n";
 					hasErrors = true;
@@ -1398,7 +1398,7 @@ namespace WcpLite
 					} else {
 						tbTips.Text = "0.00";
 					}
-				}catch (FormatException){
+				}catch (Exception e1) when (e1 is FormatException || e1 is OverflowException){
 					tbTips.BackColor = System.Drawing.Color.Pink;
 					errors += "- Please enter only numbers for any tips.\n";
 					hasErrors = true;
@@ -1434,7 +1434,7 @@ namespace WcpLite
 				newPrice.Value = (cbNewPrice.Enabled && cbNewPrice.Visible && cbNewPrice.Checked ? "1" : "0");
 				done_date.Value = this.datePicker.Text;
 				charged.Value = (cbDone.Checked && tbCharge != null && tbCharge.Text != "" ? tbCharge.Text : "0.00");
-				newPrice.Value = (cbNewPrice.Checked ? "1" : "0");
+				newPrice.Value = (cbNewPrice.Enabled && cbNewPrice.Checked ? "1" : "0");
 				collected.Value = (cbPaid.Checked && tbCollected != null && tbCollected.Text != "" ? tbCollected.Text : "0.00");
 				
 					if (cbDone.Checked) {
@@ -1557,7 +1557,8 @@ namespace WcpLite
 					System.Xml.XmlNode node = worksheet.XmlDoc.DocumentElement.ChildNodes.Item(currentId);
 					System.Xml.XmlNode notesNode = node.SelectSingleNode("notes");
 					
-					XmlNode childNode = notesNode.ChildNodes.Item(this.tvNotes.SelectedNode.Index);
+					TreeNode noteNode = (this.tvNotes.SelectedNode.Parent != null ? this.tvNotes.SelectedNode.Parent : this.tvNotes.SelectedNode);
+					XmlNode childNode = notesNode.ChildNodes.Item(noteNode.Index);
 					notesNode.RemoveChild(childNode);
 
 					//save the worksheet
@@ -1583,6 +1584,9 @@ namespace WcpLite
 			foreach(TreeNode tn in this.tvNotes.Nodes) {
 				if(tn.BackColor == System.Drawing.Color.LightSteelBlue)	
 					tn.BackColor = System.Drawing.Color.Transparent;
+				foreach(TreeNode child in tn.Nodes)
+					if(child.BackColor == System.Drawing.Color.LightSteelBlue)
+						child.BackColor = System.Drawing.Color.Transparent;
 			}
 		}
 

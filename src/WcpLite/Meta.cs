@@ -59,8 +59,8 @@ namespace WcpLite
 			if (!File.Exists(path)) return null;
 			FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			XmlDocument doc = new XmlDocument();
-			doc.Load(fs);
-			fs.Close();
+			try { doc.Load(fs); }
+			finally { fs.Close(); }
 			return doc;
 		}
 

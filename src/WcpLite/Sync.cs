@@ -177,8 +177,8 @@ namespace WcpLite
 					new System.IO.FileStream(WcpConstants.PATH+@"\"+ file.Name , FileMode.Open,FileAccess.Read, FileShare.ReadWrite);
 					XmlDocument doc = new XmlDocument();
 					doc.XmlResolver = null;
-					doc.Load(f);
-					f.Close();
+					try { doc.Load(f); }
+					finally { f.Close(); }
 					XmlElement wsNode = doc.DocumentElement;
 			
 					wsName= wsNode.Attributes["name"].InnerText;

@@ -149,6 +149,7 @@ namespace WcpLite
 					if (n <= 0) throw new IOException("The server closed the connection.");
 					read += n;
 				}
+				parts[1] = Path.GetFileName(parts[1].Replace('\\', '/')); // the file stays in the data folder
 				File.WriteAllBytes(WcpConstants.PATH + "\\" + parts[1], data);
 				if (parts[1] == WcpConstants.META_DATA_FILE_NAME)
 				{

@@ -68,6 +68,7 @@ namespace WcpLite
 				+ "\"";
 
 			process.Start();
+			process.Close();
 		}
 
 		private static string quoteSafe(string value)

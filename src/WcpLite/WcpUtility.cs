@@ -35,7 +35,7 @@ namespace WcpLite
         {
             
             decimal s = new decimal(d);
-           return Double.Parse(Math.Round(s,2).ToString());
+           return Double.Parse(Math.Round(s,decimalPlace).ToString());
         }
         public static double calculateNetVat(double amount, double vatRate)
         {

@@ -13,7 +13,7 @@ namespace WcpLite.Tests
 		{
 			WorkSheetBean ws = new WorkSheetBean("ws_monday.xml", Load("ws_monday.xml"), "Monday");
 			JobListTree jobs = new JobListTree(ws);
-			JobDetailsSmall jd = new JobDetailsSmall(ws, 2, jobs); // a job with no notes yet
+			JobDetailsSmall jd = new JobDetailsSmall(ws, 0, jobs); // a job with one note
 			jd.Show();
 			Click(Find<Button>(jd, "bAddNote"));
 			AddNote add = Open<AddNote>();
@@ -27,18 +27,18 @@ namespace WcpLite.Tests
 			add.Menu.MenuItems[1].PerformClick();
 
 			TreeView notes = Find<TreeView>(jd, "tvNotes");
-			Assert.Equal("Beware of the cat", notes.Nodes[0].Text);
-			Assert.Equal("Type  : Task", notes.Nodes[0].Nodes[2].Text);
-			XmlElement note = (XmlElement)Load("ws_monday.xml").SelectSingleNode("/worksheet/job[3]/notes/note");
+			Assert.Equal("Beware of the cat", notes.Nodes[1].Text);
+			Assert.Equal("Type  : Task", notes.Nodes[1].Nodes[2].Text);
+			XmlElement note = (XmlElement)Load("ws_monday.xml").SelectSingleNode("/worksheet/job[1]/notes/note[2]");
 			Assert.Equal("Beware of the cat", note.InnerText);
 			Assert.Equal("task", note.GetAttribute("type"));
 			Assert.Equal("true", note.GetAttribute("alert"));
 			Assert.Equal("false", note.GetAttribute("printonws"));
 
-			notes.SelectedNode = notes.Nodes[0];
+			notes.SelectedNode = notes.Nodes[1].Nodes[0]; // a line under the note removes the note
 			Answering(DialogResult.Yes, () => Click(Find<Button>(jd, "button2")));
-			Assert.Empty(notes.Nodes);
-			Assert.Null(Load("ws_monday.xml").SelectSingleNode("/worksheet/job[3]/notes/note"));
+			Assert.Equal("Side gate code 1234", Assert.Single(notes.Nodes.Cast<TreeNode>()).Text);
+			Assert.Equal("Side gate code 1234", Assert.Single(Load("ws_monday.xml").SelectNodes("/worksheet/job[1]/notes/note").Cast<XmlNode>()).InnerText);
 		}
 
 		[Fact]

@@ -95,12 +95,14 @@ namespace WcpLite.Tests
 		}
 
 		[Fact]
-		public void ASavedNewPriceShowsAgain()
+		public void ASavedNewPriceAndCollectedAmountShowAgain()
 		{
 			JobListTree jobs = OpenMonday();
 			JobDetailsSmall jd = OpenJob(jobs, 0);
 			Check(jd, "cbDone", true);
 			Find<TextBox>(jd, "tbCharge").Text = "14.00";
+			Check(jd, "cbPaid", true);
+			Find<TextBox>(jd, "tbCollected").Text = "10.00";
 			Answering(DialogResult.OK, () => { Check(jd, "cbNewPrice", true); Save(jd); });
 			Assert.Equal("1", ((XmlElement)Load("ws_monday.xml").SelectSingleNode("//maintain")).GetAttribute("new_price"));
 
@@ -109,6 +111,11 @@ namespace WcpLite.Tests
 			jd = Open<JobDetailsSmall>();
 			Assert.True(Find<CheckBox>(jd, "cbNewPrice").Checked);
 			Assert.Equal("14.00", Text(jd, "tbCharge"));
+			Assert.Equal("10.00", Text(jd, "tbCollected")); // what was collected, not the charge
+
+			Find<TextBox>(jd, "tbCharge").Text = "12.00"; // back to the old price: no new price
+			Answering(DialogResult.OK, () => Save(jd));
+			Assert.Equal("0", ((XmlElement)Load("ws_monday.xml").SelectSingleNode("//maintain")).GetAttribute("new_price"));
 		}
 
 		[Fact]
