@@ -1191,6 +1191,7 @@ namespace WcpLite
 			cbMissed.Checked = false;
 			cbPaid.Checked = false;
 			cbPaid.Visible = false;
+			cbNewPrice.Checked = false;
 			lDetails.Text = "";
 			tbMobile.Text = "";
 			tbReason.Text = "";

@@ -105,6 +105,7 @@ namespace WcpLite.Tests
 			Find<TextBox>(jd, "tbCollected").Text = "10.00";
 			Answering(DialogResult.OK, () => { Check(jd, "cbNewPrice", true); Save(jd); });
 			Assert.Equal("1", ((XmlElement)Load("ws_monday.xml").SelectSingleNode("//maintain")).GetAttribute("new_price"));
+			Assert.False(Find<CheckBox>(jd, "cbNewPrice").Checked); // the next job has no new price of its own
 
 			jd.Dispose();
 			Answering(DialogResult.OK, () => OpenJob(jobs, 0));
