@@ -217,10 +217,7 @@ namespace WcpLite
 
 			String path = WcpConstants.PATH + "\\" + WcpConstants.EXPENSES_FILE;
 			Meta.checkExpensesFileExists();
-			FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-			XmlDocument doc = new XmlDocument();
-			try { doc.Load(fs); }
-			finally { fs.Close(); }
+			XmlDocument doc = Meta.loadFile(WcpConstants.EXPENSES_FILE);
 
 			XmlElement expense = doc.CreateElement("expense");
 			expense.SetAttribute("date", datePicker.Text);

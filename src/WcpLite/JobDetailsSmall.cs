@@ -1432,7 +1432,6 @@ namespace WcpLite
 				customerid.Value = lCustomerId.Text;
 				done.Value = (cbDone.Checked ? "1" : "0");
 				missed.Value = (cbMissed.Checked ? "1" : "0");
-				newPrice.Value = (cbNewPrice.Enabled && cbNewPrice.Visible && cbNewPrice.Checked ? "1" : "0");
 				done_date.Value = this.datePicker.Text;
 				charged.Value = (cbDone.Checked && tbCharge != null && tbCharge.Text != "" ? tbCharge.Text : "0.00");
 				newPrice.Value = (cbNewPrice.Enabled && cbNewPrice.Checked ? "1" : "0");

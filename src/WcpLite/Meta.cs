@@ -53,7 +53,7 @@ namespace WcpLite
 			}
 		}
 
-		private static XmlDocument loadFile(String name)
+		public static XmlDocument loadFile(String name)
 		{
 			String path = WcpConstants.PATH + "\\" + name;
 			if (!File.Exists(path)) return null;
