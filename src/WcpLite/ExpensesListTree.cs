@@ -122,10 +122,10 @@ namespace WcpLite
 			{
 				XmlElement element = (XmlElement) node;
 				
-				TreeNode tNodeProduct = new TreeNode("Account: " + Meta.getNameById(int.Parse(element.Attributes["account_id"].InnerText), Meta.ACCOUNT_TYPE));
-				TreeNode tNodeStore = new TreeNode("Payment: " + Meta.getNameById(int.Parse(element.Attributes["payment_method"].InnerText), Meta.PAYMENT_TYPE));
-				TreeNode tNodeProductQuantity = new TreeNode(element.Attributes["reference"].InnerText + "/" + element.Attributes["details"].InnerText);
-				TreeNode tNodeStoreQuantity = new TreeNode("Cost: " + Meta.getCurrenySymbol()
+				TreeNode tNodeAccount = new TreeNode("Account: " + Meta.getNameById(int.Parse(element.Attributes["account_id"].InnerText), Meta.ACCOUNT_TYPE));
+				TreeNode tNodePayment = new TreeNode("Payment: " + Meta.getNameById(int.Parse(element.Attributes["payment_method"].InnerText), Meta.PAYMENT_TYPE));
+				TreeNode tNodeDetails = new TreeNode(element.Attributes["reference"].InnerText + "/" + element.Attributes["details"].InnerText);
+				TreeNode tNodeCost = new TreeNode("Cost: " + Meta.getCurrenySymbol()
 					+ WcpConstants.formatNumber(element.Attributes["cost"].InnerText)
 					+ "    VAT:" + Meta.getCurrenySymbol()
 					+ WcpConstants.formatNumber(element.Attributes["vat"].InnerText));
@@ -135,10 +135,10 @@ namespace WcpLite
 					+ WcpConstants.formatNumber((double.Parse(element.Attributes["cost"].InnerText) + double.Parse(element.Attributes["vat"].InnerText))) + " ("
 					+ Meta.getNameById(int.Parse(element.Attributes["expense_type"].InnerText), Meta.EXPENSES_TYPE) + ")");
 
-				tNode.Nodes.Add(tNodeProduct);
-				tNode.Nodes.Add(tNodeStore);
-				tNode.Nodes.Add(tNodeProductQuantity);
-				tNode.Nodes.Add(tNodeStoreQuantity);
+				tNode.Nodes.Add(tNodeAccount);
+				tNode.Nodes.Add(tNodePayment);
+				tNode.Nodes.Add(tNodeDetails);
+				tNode.Nodes.Add(tNodeCost);
 
 
 				treeView1.Nodes.Add(tNode);

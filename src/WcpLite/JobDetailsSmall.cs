@@ -313,7 +313,7 @@ namespace WcpLite
 			this.pictureBox5.Name = "pictureBox5";
 			this.pictureBox5.Size = new System.Drawing.Size(17, 17);
 			this.pictureBox5.Visible = false;
-			this.pictureBox5.Click += new System.EventHandler(this.pictureBox5_Click_1);
+			this.pictureBox5.Click += new System.EventHandler(this.pictureBox5_Click);
 			// 
 			// pictureBox4
 			// 
@@ -323,7 +323,7 @@ namespace WcpLite
 			this.pictureBox4.Location = new System.Drawing.Point(183, 24);
 			this.pictureBox4.Name = "pictureBox4";
 			this.pictureBox4.Size = new System.Drawing.Size(17, 17);
-			this.pictureBox4.Click += new System.EventHandler(this.pictureBox3_Click);
+			this.pictureBox4.Click += new System.EventHandler(this.pictureBox4_Click);
 			// 
 			// pictureBox2
 			// 
@@ -776,7 +776,7 @@ namespace WcpLite
 			this.cbDone.Size = new System.Drawing.Size(68, 20);
 			this.cbDone.TabIndex = 59;
 			this.cbDone.Text = "Done";
-			this.cbDone.CheckedChanged += new System.EventHandler(this.checkBox1_CheckStateChanged);
+			this.cbDone.CheckedChanged += new System.EventHandler(this.cbDone_CheckStateChanged);
 			// 
 			// lTips
 			// 
@@ -1030,7 +1030,7 @@ namespace WcpLite
 		}
 
 
-		private void checkBox1_CheckStateChanged(object sender, System.EventArgs e)
+		private void cbDone_CheckStateChanged(object sender, System.EventArgs e)
 		{
 			if(cbDone.Checked) {
 
@@ -1614,7 +1614,7 @@ namespace WcpLite
 			}
 		}
 
-		private void pictureBox3_Click(object sender, System.EventArgs e) {
+		private void pictureBox4_Click(object sender, System.EventArgs e) {
 			if (this.tbMobile.Text.Equals("")) {
 				MessageBox.Show("You cannot send a message to this customer as there is no mobile number");
 			} else {
@@ -1626,7 +1626,7 @@ namespace WcpLite
 			}
 		}
 
-		private void pictureBox5_Click_1(object sender, EventArgs e) {
+		private void pictureBox5_Click(object sender, EventArgs e) {
 			alertCallAhead();
 		}
 

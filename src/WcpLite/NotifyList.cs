@@ -65,12 +65,12 @@ namespace WcpLite {
 			}
 		}
 
-		private void expGrid_GotFocus(object sender, System.EventArgs e) {
+		private void notifyGrid_GotFocus(object sender, System.EventArgs e) {
 			if(notifyGrid.CurrentRowIndex>0)
 				notifyGrid.Select(notifyGrid.CurrentRowIndex);
 		}
 
-		private void bAddExpense_Click(object sender, System.EventArgs e) {
+		private void bAdd_Click(object sender, System.EventArgs e) {
 		}
 
 		protected override void Dispose(bool disposing) {
@@ -95,7 +95,7 @@ namespace WcpLite {
 			this.notifyGrid.RowHeadersVisible = false;
 			this.notifyGrid.Size = new Size(236, 264);
 			this.notifyGrid.TabIndex = 2;
-			this.notifyGrid.GotFocus += new EventHandler(this.expGrid_GotFocus);
+			this.notifyGrid.GotFocus += new EventHandler(this.notifyGrid_GotFocus);
 			// 
 			// bAdd
 			// 
@@ -107,7 +107,7 @@ namespace WcpLite {
 			this.bAdd.Size = new Size(102, 20);
 			this.bAdd.TabIndex = 39;
 			this.bAdd.Text = "Add Expense";
-			this.bAdd.Click += new EventHandler(this.bAddExpense_Click);
+			this.bAdd.Click += new EventHandler(this.bAdd_Click);
 			// 
 			// bRemove
 			// 
