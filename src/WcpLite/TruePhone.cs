@@ -43,7 +43,7 @@ namespace WcpLite
 					pmci.pszDestAddress = (IntPtr)p;
 					pmci.dwFlags = PromptBeforeCall ? (IntPtr)PMCF_PROMPTBEFORECALLING : (IntPtr)PMCF_DEFAULT;
 
-					IntPtr lRtn = PhoneMakeCall(ref pmci);
+					PhoneMakeCall(ref pmci);
 				}
 			}
 		}

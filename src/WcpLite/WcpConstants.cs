@@ -14,14 +14,12 @@ namespace WcpLite
 
 		public static string formatNumber(String number)
 		{
-			double num = System.Double.Parse(number);
-			return formatNumber(num);
+			return formatNumber(System.Double.Parse(number));
 		}
 
 		public static string formatNumber(double number)
 		{
-			string num = number.ToString("N2");
-			return num;
+			return number.ToString("N2");
 		}
 	}
 }

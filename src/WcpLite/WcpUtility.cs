@@ -28,7 +28,7 @@ namespace WcpLite
         /// <returns></returns>
         public static double calculateCost(double total, double vatRate)
         {
-            return round((double)total / (1.00 + ((double)vatRate / 100.00)), 2);
+            return round(total / (1.00 + (vatRate / 100.00)), 2);
         }
 
         public static double round(double d, int decimalPlace)
@@ -39,8 +39,8 @@ namespace WcpLite
         }
         public static double calculateNetVat(double amount, double vatRate)
         {
-            double rn = calculateCost(amount, vatRate);
-            return round(amount - rn,2);
+            double cost = calculateCost(amount, vatRate);
+            return round(amount - cost,2);
 
         }
         public static double TimeInMillis()
@@ -51,8 +51,7 @@ namespace WcpLite
         public static int getTextSize(string input, Graphics g, Font f)
         {
             
-            int s = (int) g.MeasureString(input, f).Width;
-            return s;
+            return (int) g.MeasureString(input, f).Width;
         }
     }
 }

@@ -42,8 +42,7 @@ namespace Microsoft.Wireless
                         byte[] b = Encoding.Unicode.GetBytes(sPhoneNumber);
                         for (int i = 0; i < b.Length; i++)
                         {
-                            byte by = b[i];
-                            Marshal.WriteByte((IntPtr)p, by);
+                            Marshal.WriteByte((IntPtr)p, b[i]);
                             p++;
                         }
 
