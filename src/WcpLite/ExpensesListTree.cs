@@ -109,10 +109,7 @@ namespace WcpLite
 		public void populateTable ()
 		{
 			//	load xml file
-			FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
-			XmlDocument doc = new XmlDocument();
-			try { doc.Load(fs); }
-			finally { fs.Close(); }
+			XmlDocument doc = Meta.loadFile(WcpConstants.EXPENSES_FILE);
 
 			treeView1.Nodes.Clear();
 
@@ -164,10 +161,7 @@ namespace WcpLite
 			if (MessageBox.Show("Are you sure you want to remove this expense?", "Remove Expense?", MessageBoxButtons.YesNo,  MessageBoxIcon.Question,  MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 			{
 				//	read xml file
-				FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
-				XmlDocument doc = new XmlDocument();
-				try { doc.Load(fs); }
-				finally { fs.Close(); }
+				XmlDocument doc = Meta.loadFile(WcpConstants.EXPENSES_FILE);
 
 				//	remove selected item			
 				XmlNode aNode = doc.DocumentElement.ChildNodes.Item(sNode.Index);

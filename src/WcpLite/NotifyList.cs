@@ -21,10 +21,7 @@ namespace WcpLite {
 		}
 
 		public void populateTable() {
-			FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-			XmlDocument doc = new XmlDocument();
-			doc.Load(fs);
-			fs.Close();
+			XmlDocument doc = Meta.loadFile(WcpConstants.NOTIFY_FILE);
 			ArrayList notifyItems = new ArrayList();
 			XmlNodeList nl = doc.GetElementsByTagName("alert");
 			foreach(XmlNode node in nl) {
@@ -51,10 +48,7 @@ namespace WcpLite {
 		private void bRemove_Click(object sender, EventArgs e) {
 			if(notifyGrid.CurrentRowIndex>=0) {
 				if(MessageBox.Show("Are you sure you want to remove this expense?","Remove Expense?",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1)==DialogResult.Yes) {
-					FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-					XmlDocument doc = new XmlDocument();
-					doc.Load(fs);
-					fs.Close();
+					XmlDocument doc = Meta.loadFile(WcpConstants.NOTIFY_FILE);
 					XmlNode remNode=doc.DocumentElement.ChildNodes.Item(notifyGrid.CurrentRowIndex);
 					doc.DocumentElement.RemoveChild(remNode);
 					FileStream fs2 = new FileStream(path, FileMode.Truncate, FileAccess.Write, FileShare.ReadWrite);
